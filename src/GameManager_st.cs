@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 public enum Status
 {
-    Home, Play, Pause
+    Home, Play, Pause, inGame, Store, Setting
 }
 public enum Sound
 {
