@@ -40,7 +40,13 @@ public class JobTests
         var nets = GameObject.Find("StandardScene(Clone)").transform.GetChild(3).GetChild(1);
         Assert.Same(s.Ball.GetComponent<SphereCollider>(), nets.GetChild(3).GetComponent<Cloth>().sphereColliders[0].first);
         Assert.True(s.Shown(11));
-        Assert.Equal(s.Ball.transform.position.x * 0.4f, Object.FindObjectOfType<ManWell>().transform.position.x, 2);
+        var ball = s.Ball.transform.position;
+        var wall = Object.FindObjectOfType<ManWell>().transform;
+        Assert.Equal(ball.x * 0.4f, wall.position.x, 2);
+        Assert.True((wall.rotation * Vector3.forward + new Vector3(ball.x, 0, ball.z).normalized).magnitude < 0.01f, "the wall faces the goal");
+        var kicker = s.Ball.JulyKickControl.transform;
+        Assert.Equal((ball.x, ball.z), (kicker.position.x, kicker.position.z));
+        Assert.Equal((MathF.Atan2(-ball.x, -ball.z) * Mathf.Rad2Deg + 30 + 360) % 360, kicker.eulerAngles.y, 1);
     }
 
     [Fact]
@@ -59,12 +65,14 @@ public class JobTests
     [Fact]
     public void AimLockAndKick()
     {
-        var s = new Session().Level().Do("touch 540 300", "wait 0.1");
-        float length = 13 * (Camera.main.WorldToScreenPoint(s.Ball.transform.position).y - 300) / 1920;
-        Assert.Equal(length, s.Ball.KickDirArrow.localScale.z, 2);
-        Assert.Equal(1 + (0.137f - 1) * length / 3, s.Ball.ArrowColor.GetColor("_EmissionColor").g, 3);
+        // The first frame of a touch takes the finger, the second starts the aim, the third draws the arrow.
+        var s = new Session().Level().Do("touch 540 300", "touch 540 300", "wait 0.02");
+        float fraction = (Camera.main.WorldToScreenPoint(s.Ball.transform.position).y - 300) / 1920;
+        Assert.Equal(13 * fraction, s.Ball.KickDirArrow.localScale.z, 2);
+        Assert.Equal(1 + (0.137f - 1) * 13 * fraction / 3, s.Ball.ArrowColor.GetColor("_EmissionColor").g, 3);
         s.Do("wait 0.6");
         Assert.Equal(Ball_st.State.Kick, s.Ball.TouchState);
+        Assert.Equal(13 * fraction, s.Ball.KickDirArrow.localScale.z, 2);
         Assert.True(s.Ball.LockSmall.gameObject.activeSelf);
         Assert.Contains("sound: Lock", s.Printed());
         var ballAt = s.Ball.transform.position;
@@ -79,6 +87,7 @@ public class JobTests
         var aim = ballAt - (ray.origin + ray.direction * d);
         var lifted = (aim + aim.magnitude * 0.325f * Vector3.up).normalized;
         Assert.True((lifted - s.Body.velocity.normalized).magnitude < 0.01f);
+        Assert.InRange(s.Body.velocity.magnitude / (fraction * 120), 0.98f, 1);
         Assert.True(s.Body.velocity.z > 0, "toward the goal");
         Assert.Equal(Vector3.zero, s.Body.angularVelocity);
     }
@@ -139,6 +148,7 @@ public class JobTests
         s.Do("wait 1.5", "trigger Goal_tag", "wait 3.1");
         Assert.Equal("86", s.Text(9));
         Assert.NotEqual(first, s.Ball.transform.position);
+        s.Do("click ClickButton", "click ClickButton");
         s.Do("key Escape");
         Assert.Equal(Status.inGame, s.Gm.GameStatus);
         s.Printed();
@@ -178,7 +188,7 @@ public class JobTests
         Assert.Equal(Color.white, s.Ball.UI.GetChild(6).GetChild(0).GetComponent<UnityEngine.UI.Image>().color);
         s.Do("click SoundCheck", "click VibrateCheck");
         Assert.False(s.Gm.Setting.EnableSound || s.Gm.Setting.EnableVibrate);
-        Assert.Equal(Color.clear, s.Ball.UI.GetChild(6).GetChild(1).GetComponent<UnityEngine.UI.Image>().color);
+        Assert.All(new[] { 0, 1 }, i => Assert.Equal(Color.clear, s.Ball.UI.GetChild(6).GetChild(i).GetComponent<UnityEngine.UI.Image>().color));
         s.Do("click SettingPanelOK", "click StartButton", "trigger Goal_tag");
         Assert.Equal(2, s.Gm.Level);
         var printed = s.Printed();
@@ -209,7 +219,8 @@ public class JobTests
         var again = new Session(prefs: s.Prefs);
         Assert.Equal((2, 110, false), (again.Gm.Level, again.Gm.Gold, again.Gm.Setting.EnableSound));
         again.Do("click StartButton", "trigger Goal_tag", "key Escape", "key Escape");
-        Assert.Equal(3, new Session(prefs: s.Prefs).Gm.Level);
+        var third = new Session(prefs: s.Prefs);
+        Assert.Equal((3, 120, false), (third.Gm.Level, third.Gm.Gold, third.Gm.Setting.EnableSound));
     }
 
     [Fact]

@@ -12,16 +12,22 @@ public class RuleTests
         var s = new Session().Level().Do("touch 540 300", "wait 0.1", "touch 540 1000");
         Assert.Equal(Ball_st.State.Standby, s.Ball.TouchState);
         Assert.False(s.Ball.KickDirArrow.gameObject.activeSelf);
+        s.Do("release", "touch 540 300", "touch 540 1000");
+        Assert.Equal(Ball_st.State.Standby, s.Ball.TouchState);
         s.Do("release", "touch 540 300", "wait 0.3", "release", "wait 1");
         Assert.Equal((Ball_st.State.Standby, Ball_st.KickStatus.Start), (s.Ball.TouchState, s.Ball.KickNow));
         Assert.DoesNotContain("sound: Kick", s.Printed());
         Assert.Equal(Vector3.zero, s.Body.velocity);
     }
 
+    /// <summary>The spin of a shot released after the move given; the spin curves the flight the same way.</summary>
     float Spin(Session s, string releaseMove)
     {
         s.Lock().Do(releaseMove, "release", "wait 0.85");
         float spin = s.Body.angularVelocity.y;
+        var before = s.Body.velocity;
+        s.Do("wait 0.2");
+        Assert.Equal(Math.Sign(spin), Math.Sign(Vector3.SignedAngle(before, s.Body.velocity, Vector3.up)));
         s.Do("click ReLoadTest", "click ClickButton", "click ClickButton");
         return spin;
     }
@@ -33,8 +39,10 @@ public class RuleTests
         float sideways = Spin(s, "touch 700 300");
         Assert.InRange(Math.Abs(sideways), 20, 45);
         Assert.Equal(-sideways, Spin(s, "touch 380 300"), 0);
-        // Straight back from the lock, near 180 degrees, is folded to near none (unfolded it would be about 84).
-        Assert.InRange(Math.Abs(Spin(s, "touch 540 150")), 1, 10);
+        // Back and to the side of the lock, past 90 degrees, is folded back under 90 degrees.
+        float folded = Spin(s, "touch 700 150");
+        Assert.InRange(Math.Abs(folded), 5, 44);
+        Assert.Equal(-folded, Spin(s, "touch 380 150"), 0);
     }
 
     [Fact]
