@@ -102,9 +102,10 @@ public class Ball_st : MonoBehaviour
     }
     void DoneOneMin() // call when end time
     {
-        // Stops any shot still in progress and blocks further input until the player leaves the
-        // result panel.
+        // Stops any shot still in progress, so a ball still in flight scores no more, and blocks
+        // further input until the player leaves the result panel.
         StopAllCoroutines();
+        WinGameOnce = false;
         TouchState = State.Done;
         UI.GetChild(0).gameObject.SetActive(false);
         UI.GetChild(9).GetChild(0).gameObject.SetActive(true);

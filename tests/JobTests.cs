@@ -157,6 +157,8 @@ public class JobTests
         Assert.True(s.Shown(9, 0));
         Assert.Equal(("1", "1"), (s.Text(9, 0, 0, 0), s.Text(9, 0, 0, 1)));
         Assert.Contains("ad: interstitial shown", s.Printed());
+        s.Do("trigger Goal_tag", "wait 3.2");
+        Assert.Equal((2, 110, Ball_st.State.Done), (s.Gm.Level, s.Gm.Gold, s.Ball.TouchState));
         s.Do("click OneMinGoToMain");
         Assert.Equal(Status.Home, s.Gm.GameStatus);
         Assert.False(s.Shown(9));
