@@ -85,7 +85,7 @@ public class Ball_st : MonoBehaviour
         UI.GetChild(1).gameObject.SetActive(false);
         UI.GetChild(5).gameObject.SetActive(false);
         UI.GetChild(4).gameObject.SetActive(false);
-        Singleton_st<GameManager_st>.Inst.GameStatus = Status.inGame;
+        GameManager_st.Inst.GameStatus = Status.inGame;
         ResetAll();
         StartCoroutine(OneMinHelper());
     }
@@ -109,11 +109,11 @@ public class Ball_st : MonoBehaviour
         TouchState = State.Done;
         UI.GetChild(0).gameObject.SetActive(false);
         UI.GetChild(9).GetChild(0).gameObject.SetActive(true);
-        if(OneMinCurrentScore > Singleton_st<GameManager_st>.Inst.Setting.HighestOneMinScore){
-            Singleton_st<GameManager_st>.Inst.Setting.HighestOneMinScore = OneMinCurrentScore;
+        if(OneMinCurrentScore > GameManager_st.Inst.Setting.HighestOneMinScore){
+            GameManager_st.Inst.Setting.HighestOneMinScore = OneMinCurrentScore;
         }
         UI.GetChild(9).GetChild(0).GetChild(0).GetChild(0).GetComponent<Text>().text = OneMinCurrentScore.ToString();
-        UI.GetChild(9).GetChild(0).GetChild(0).GetChild(1).GetComponent<Text>().text = Singleton_st<GameManager_st>.Inst.Setting.HighestOneMinScore.ToString();
+        UI.GetChild(9).GetChild(0).GetChild(0).GetChild(1).GetComponent<Text>().text = GameManager_st.Inst.Setting.HighestOneMinScore.ToString();
         ShowAd();
     }
     public void OneMinGoToMain() // close the reward display 
@@ -144,10 +144,10 @@ public class Ball_st : MonoBehaviour
         Camera.main.fieldOfView = 70.0f;
         UI.GetChild(0).gameObject.SetActive(false);
         UI.GetChild(2).gameObject.SetActive(true);
-        UI.GetChild(2).GetChild(0).GetComponent<Text>().text = Singleton_st<GameManager_st>.Inst.Gold.ToString();
-        Level.text = Singleton_st<GameManager_st>.Inst.Level.ToString();
+        UI.GetChild(2).GetChild(0).GetComponent<Text>().text = GameManager_st.Inst.Gold.ToString();
+        Level.text = GameManager_st.Inst.Level.ToString();
         UI.GetChild(8).gameObject.SetActive(false);
-        Random.InitState(38293 + Singleton_st<GameManager_st>.Inst.Level);
+        Random.InitState(38293 + GameManager_st.Inst.Level);
         transform.position = new Vector3(Random.Range(-20.001f, 20), 0.465f, Random.Range(-35.001f, -11));
         TouchState = State.Standby;
         Camera.main.transform.position = new Vector3(transform.position.x, 0, transform.position.z).normalized * 5.0f + 2.2f * Vector3.up + transform.position;
@@ -172,7 +172,7 @@ public class Ball_st : MonoBehaviour
         ManWallHold.position = new Vector3(transform.position.x * 0.4f, 0, transform.position.z * 0.4f);
         ManWallHold.LookAt(Vector3.zero);
         ManWallINS = Instantiate(ManWall, ManWallHold);
-        if(Singleton_st<GameManager_st>.Inst.Level % 3 == 0){
+        if(GameManager_st.Inst.Level % 3 == 0){
         RenderSettings.ambientMode = UnityEngine.Rendering.AmbientMode.Flat;
         RenderSettings.ambientLight = new Color(0.35f, 0.36f, 0.43f);
         Camera.main.backgroundColor = new Color(0.14f,0.15f,0.27f);
@@ -181,7 +181,7 @@ public class Ball_st : MonoBehaviour
         if(Ice_inst != null) Destroy(Ice_inst);
         if(Mo_inst != null) Destroy(Mo_inst);
         Ice_inst = Instantiate(Scene_ice);}
-        else if(Singleton_st<GameManager_st>.Inst.Level % 5 == 0){
+        else if(GameManager_st.Inst.Level % 5 == 0){
         RenderSettings.ambientMode = UnityEngine.Rendering.AmbientMode.Flat;
         RenderSettings.ambientLight = new Color(0.35f,0.35f,0.35f);
         Camera.main.backgroundColor = new Color(0,0,0);
@@ -203,7 +203,7 @@ public class Ball_st : MonoBehaviour
             cc.GetChild(i).GetComponent<Cloth>().sphereColliders = new ClothSphereColliderPair[]{ new ClothSphereColliderPair(SC) };
         }
         }
-        if(Singleton_st<GameManager_st>.Inst.Level <= 3) UI.GetChild(11).gameObject.SetActive(true);
+        if(GameManager_st.Inst.Level <= 3) UI.GetChild(11).gameObject.SetActive(true);
     }
     #endregion
     #region store
@@ -214,9 +214,9 @@ public class Ball_st : MonoBehaviour
         UI.GetChild(4).gameObject.SetActive(false);
         UI.GetChild(7).gameObject.SetActive(true);
         UI.GetChild(2).gameObject.SetActive(true);
-        UI.GetChild(2).GetChild(0).GetComponent<Text>().text = Singleton_st<GameManager_st>.Inst.Gold.ToString();
+        UI.GetChild(2).GetChild(0).GetComponent<Text>().text = GameManager_st.Inst.Gold.ToString();
         UI.GetChild(8).gameObject.SetActive(false);
-        Singleton_st<GameManager_st>.Inst.GameStatus = Status.Store;
+        GameManager_st.Inst.GameStatus = Status.Store;
         StoreSelectButton(0);// 0 cloth 1 ball 2 others
         Camera.main.transform.position = new Vector3(-9.398f,0.362f,-33.431f);
         Camera.main.transform.eulerAngles = new Vector3(3.674f,19.03f,0);
@@ -228,7 +228,7 @@ public class Ball_st : MonoBehaviour
         UI.GetChild(1).gameObject.SetActive(true);
         UI.GetChild(4).gameObject.SetActive(true);
         UI.GetChild(7).gameObject.SetActive(false);
-        Singleton_st<GameManager_st>.Inst.GameStatus = Status.Home;
+        GameManager_st.Inst.GameStatus = Status.Home;
         Equip();
     }
     public List<Material> ClothList;
@@ -248,9 +248,9 @@ public class Ball_st : MonoBehaviour
     /// The saved indexes must be inside the material and force lists, or the lookup throws.
     /// </summary>
     public void Equip(){
-        BallChange.material = BallList[Singleton_st<GameManager_st>.Inst.Setting.BallNum];
-        ClothChange.material = ClothList[Singleton_st<GameManager_st>.Inst.Setting.ClothNum];
-        AmplifyForce = OtherList[Singleton_st<GameManager_st>.Inst.Setting.OtherNum];
+        BallChange.material = BallList[GameManager_st.Inst.Setting.BallNum];
+        ClothChange.material = ClothList[GameManager_st.Inst.Setting.ClothNum];
+        AmplifyForce = OtherList[GameManager_st.Inst.Setting.OtherNum];
     }
     public void EquipBUTTON()
     {
@@ -258,23 +258,23 @@ public class Ball_st : MonoBehaviour
         {
             case 0 :
                 {
-                    Singleton_st<GameManager_st>.Inst.Setting.ClothNum = ItemSelect;
+                    GameManager_st.Inst.Setting.ClothNum = ItemSelect;
                     break;
                 }
             case 1 :
                 {
-                    Singleton_st<GameManager_st>.Inst.Setting.BallNum = ItemSelect;
+                    GameManager_st.Inst.Setting.BallNum = ItemSelect;
                     break;
                 }
             case 2 :
                 {
-                    Singleton_st<GameManager_st>.Inst.Setting.OtherNum = ItemSelect;
+                    GameManager_st.Inst.Setting.OtherNum = ItemSelect;
                     break;
                 }
         }
-        BallChange.material = BallList[Singleton_st<GameManager_st>.Inst.Setting.BallNum];
-        ClothChange.material = ClothList[Singleton_st<GameManager_st>.Inst.Setting.ClothNum];
-        AmplifyForce = OtherList[Singleton_st<GameManager_st>.Inst.Setting.OtherNum];
+        BallChange.material = BallList[GameManager_st.Inst.Setting.BallNum];
+        ClothChange.material = ClothList[GameManager_st.Inst.Setting.ClothNum];
+        AmplifyForce = OtherList[GameManager_st.Inst.Setting.OtherNum];
     }
     
     /// <param name="store"> 0 cloth, 1 ball, 2 other</param>
@@ -288,7 +288,7 @@ public class Ball_st : MonoBehaviour
         {
             case 0 :
             {
-                ItemSelectButton(Singleton_st<GameManager_st>.Inst.Setting.ClothNum); // select button knows StoreSelect
+                ItemSelectButton(GameManager_st.Inst.Setting.ClothNum); // select button knows StoreSelect
                 for(int i=0; i<6; ++i){
                     UI.GetChild(7).GetChild(i).gameObject.SetActive(true);
                     UI.GetChild(7).GetChild(i).GetChild(0).GetComponent<Image>().sprite = ClothIcon[i];
@@ -300,7 +300,7 @@ public class Ball_st : MonoBehaviour
             }
             case 1 :
             {
-                ItemSelectButton(Singleton_st<GameManager_st>.Inst.Setting.BallNum);
+                ItemSelectButton(GameManager_st.Inst.Setting.BallNum);
                 for(int i=0; i<6; ++i){
                     UI.GetChild(7).GetChild(i).gameObject.SetActive(true);
                     UI.GetChild(7).GetChild(i).GetChild(0).GetComponent<Image>().sprite = BallIcon[i];
@@ -312,7 +312,7 @@ public class Ball_st : MonoBehaviour
             }
             case 2 :
             {
-                ItemSelectButton(Singleton_st<GameManager_st>.Inst.Setting.OtherNum);
+                ItemSelectButton(GameManager_st.Inst.Setting.OtherNum);
                 UI.GetChild(7).GetChild(0).GetChild(0).GetComponent<Image>().sprite = OtherIcon[0];
                 UI.GetChild(7).GetChild(1).GetChild(0).GetComponent<Image>().sprite = OtherIcon[1];
                 for(int i=2; i<6; ++i){
@@ -354,21 +354,21 @@ public class Ball_st : MonoBehaviour
         {
             case 0 :
             {
-                StoreInStore = Singleton_st<GameManager_st>.Inst.Setting.HasCloth;
+                StoreInStore = GameManager_st.Inst.Setting.HasCloth;
                 Price = ClothPrice;
                 ClothChange.material = ClothList[ItemSelect];
                 break;
             }
             case 1 :
             {
-                StoreInStore = Singleton_st<GameManager_st>.Inst.Setting.HasBall;
+                StoreInStore = GameManager_st.Inst.Setting.HasBall;
                 Price = BallPrice;
                 BallChange.material = BallList[ItemSelect];
                 break;
             }
             case 2 :
             {
-                StoreInStore = Singleton_st<GameManager_st>.Inst.Setting.HasOther;
+                StoreInStore = GameManager_st.Inst.Setting.HasOther;
                 Price = OtherPrice;
                 AmplifyForce = OtherList[ItemSelect];
                 break;
@@ -376,7 +376,7 @@ public class Ball_st : MonoBehaviour
             default: 
             {
                 Debug.Log("ERROR FROM UpdateBOX!!!!!!!!!!!!!!!!!");
-                StoreInStore = Singleton_st<GameManager_st>.Inst.Setting.HasOther;
+                StoreInStore = GameManager_st.Inst.Setting.HasOther;
                 Price = OtherPrice;
                 break;
             }
@@ -404,23 +404,23 @@ public class Ball_st : MonoBehaviour
     /// are applied again.
     /// </summary>
     public void BuyButton(){
-        if(Singleton_st<GameManager_st>.Inst.Gold >= Price[ItemSelect]){ // buy and equip
-            Singleton_st<GameManager_st>.Inst.Gold -= Price[ItemSelect];
-            UI.GetChild(2).GetChild(0).GetComponent<Text>().text = Singleton_st<GameManager_st>.Inst.Gold.ToString();
+        if(GameManager_st.Inst.Gold >= Price[ItemSelect]){ // buy and equip
+            GameManager_st.Inst.Gold -= Price[ItemSelect];
+            UI.GetChild(2).GetChild(0).GetComponent<Text>().text = GameManager_st.Inst.Gold.ToString();
             switch(StoreSelect){
                 case 0 : {
-                    Singleton_st<GameManager_st>.Inst.Setting.HasCloth.Add(ItemSelect);
-                    Singleton_st<GameManager_st>.Inst.Setting.ClothNum = ItemSelect;
+                    GameManager_st.Inst.Setting.HasCloth.Add(ItemSelect);
+                    GameManager_st.Inst.Setting.ClothNum = ItemSelect;
                     break;
                 }
                 case 1 : {
-                    Singleton_st<GameManager_st>.Inst.Setting.HasBall.Add(ItemSelect);
-                    Singleton_st<GameManager_st>.Inst.Setting.BallNum = ItemSelect;
+                    GameManager_st.Inst.Setting.HasBall.Add(ItemSelect);
+                    GameManager_st.Inst.Setting.BallNum = ItemSelect;
                     break;
                 }
                 case 2 : {
-                    Singleton_st<GameManager_st>.Inst.Setting.HasOther.Add(ItemSelect);
-                    Singleton_st<GameManager_st>.Inst.Setting.OtherNum = ItemSelect;
+                    GameManager_st.Inst.Setting.HasOther.Add(ItemSelect);
+                    GameManager_st.Inst.Setting.OtherNum = ItemSelect;
                     break;
                 }
             }
@@ -436,7 +436,7 @@ public class Ball_st : MonoBehaviour
         UI.GetChild(5).gameObject.SetActive(false);
         UI.GetChild(4).gameObject.SetActive(false);
         UI.GetChild(10).gameObject.SetActive(true); // reset 
-        Singleton_st<GameManager_st>.Inst.GameStatus = Status.inGame;
+        GameManager_st.Inst.GameStatus = Status.inGame;
         ResetAll();
     }
 
@@ -452,7 +452,7 @@ public class Ball_st : MonoBehaviour
         }
         Fire.SetActive(false);
         // On the home screen the reset hands over to GoToMain and skips the level setup.
-        if(Singleton_st<GameManager_st>.Inst.GameStatus == Status.Home)
+        if(GameManager_st.Inst.GameStatus == Status.Home)
         {
             GoToMain();
             return;
@@ -460,13 +460,13 @@ public class Ball_st : MonoBehaviour
         Camera.main.fieldOfView = 70.0f;
         UI.GetChild(0).gameObject.SetActive(false); // win display
         UI.GetChild(2).gameObject.SetActive(true);
-        UI.GetChild(2).GetChild(0).GetComponent<Text>().text = Singleton_st<GameManager_st>.Inst.Gold.ToString();
-        Level.text = Singleton_st<GameManager_st>.Inst.Level.ToString();
+        UI.GetChild(2).GetChild(0).GetComponent<Text>().text = GameManager_st.Inst.Gold.ToString();
+        Level.text = GameManager_st.Inst.Level.ToString();
         UI.GetChild(8).gameObject.SetActive(false);
 
         // Seeding with the level makes each level place the ball, camera and wall the same way
         // every time. This also reseeds the shared Unity random generator.
-        Random.InitState( 38293 + Singleton_st<GameManager_st>.Inst.Level );
+        Random.InitState( 38293 + GameManager_st.Inst.Level );
 
         // The ball lands with x in -20.001..20 and z in -35.001..-11, always in front of the
         // origin that everything looks toward.
@@ -504,7 +504,7 @@ public class Ball_st : MonoBehaviour
         ManWallHold.LookAt(Vector3.zero);
         ManWallINS = Instantiate(ManWall, ManWallHold);
         // render settings
-        if(Singleton_st<GameManager_st>.Inst.Level % 3 == 0){
+        if(GameManager_st.Inst.Level % 3 == 0){
         RenderSettings.ambientMode = UnityEngine.Rendering.AmbientMode.Flat;
         RenderSettings.ambientLight = new Color(0.35f, 0.36f, 0.43f);
         Camera.main.backgroundColor = new Color(0.14f,0.15f,0.27f);
@@ -513,7 +513,7 @@ public class Ball_st : MonoBehaviour
         if(Ice_inst != null) Destroy(Ice_inst);
         if(Mo_inst != null) Destroy(Mo_inst);
         Ice_inst = Instantiate(Scene_ice);}
-        else if(Singleton_st<GameManager_st>.Inst.Level % 5 == 0){
+        else if(GameManager_st.Inst.Level % 5 == 0){
         RenderSettings.ambientMode = UnityEngine.Rendering.AmbientMode.Flat;
         RenderSettings.ambientLight = new Color(0.35f,0.35f,0.35f);
         Camera.main.backgroundColor = new Color(0,0,0);
@@ -537,7 +537,7 @@ public class Ball_st : MonoBehaviour
             cc.GetChild(i).GetComponent<Cloth>().sphereColliders = new ClothSphereColliderPair[]{ new ClothSphereColliderPair(SC) };
         }
         } 
-        if(Singleton_st<GameManager_st>.Inst.Level <= 3) UI.GetChild(11).gameObject.SetActive(true);
+        if(GameManager_st.Inst.Level <= 3) UI.GetChild(11).gameObject.SetActive(true);
     }
     public Transform RotateShow;
     public Material ArrowColor;
@@ -552,7 +552,7 @@ public class Ball_st : MonoBehaviour
         if(BallTrailINS != null){
             BallTrailRender.transform.position = transform.position;
         }
-        if(Singleton_st<GameManager_st>.Inst.GameStatus == Status.Home || Singleton_st<GameManager_st>.Inst.GameStatus == Status.Store)
+        if(GameManager_st.Inst.GameStatus == Status.Home || GameManager_st.Inst.GameStatus == Status.Store)
         {
             float hSliderValue = 0.0f;
  
@@ -689,7 +689,7 @@ public class Ball_st : MonoBehaviour
                         // The path trail follows the finger one unit in front of the camera.
                         KickPath.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(curTouch.position.x, curTouch.position.y) + Vector3.forward * 1);
                         KickPath.gameObject.SetActive(true);
-                        Singleton_st<GameManager_st>.Inst.PlaySound(Sound.Lock);
+                        GameManager_st.Inst.PlaySound(Sound.Lock);
                         LockSmall.position = LockLarge.position;
                         LockLarge.gameObject.SetActive(false);
                         LockSmall.gameObject.SetActive(true);
@@ -825,7 +825,7 @@ public class Ball_st : MonoBehaviour
             Destroy(BallTrailINS);
             BallTrailINS = null;
         }
-        Singleton_st<GameManager_st>.Inst.GameStatus = Status.Home;
+        GameManager_st.Inst.GameStatus = Status.Home;
         UI.GetChild(10).gameObject.SetActive(false); // reset 
         JulyKickControl.SetBool("Reset",true);
         JulyKickControl.SetBool("GoKick",false);
@@ -884,7 +884,7 @@ public class Ball_st : MonoBehaviour
         {
             WinGame = true;
             WinGameOnce = false;
-            Singleton_st<GameManager_st>.Inst.Level ++;
+            GameManager_st.Inst.Level ++;
             OneMinCurrentScore ++;
             StartCoroutine("WinDelay");
         }
@@ -900,15 +900,15 @@ public class Ball_st : MonoBehaviour
     Text Level;
     IEnumerator WinDelay()
     {
-        Singleton_st<GameManager_st>.Inst.PlaySound(Sound.Goal);
-        if(Singleton_st<GameManager_st>.Inst.Setting.EnableVibrate)
+        GameManager_st.Inst.PlaySound(Sound.Goal);
+        if(GameManager_st.Inst.Setting.EnableVibrate)
         {
             Handheld.Vibrate();
         }
-        Singleton_st<GameManager_st>.Inst.Gold += 10;
+        GameManager_st.Inst.Gold += 10;
         Fire.SetActive(true);
-        UI.GetChild(2).GetChild(0).GetComponent<Text>().text = Singleton_st<GameManager_st>.Inst.Gold.ToString();
-        Level.text = Singleton_st<GameManager_st>.Inst.Level.ToString();
+        UI.GetChild(2).GetChild(0).GetComponent<Text>().text = GameManager_st.Inst.Gold.ToString();
+        Level.text = GameManager_st.Inst.Level.ToString();
         yield return new WaitForSeconds(3.0f);
         Fire.SetActive(false);
         ReLoadTest();
@@ -921,7 +921,7 @@ public class Ball_st : MonoBehaviour
     IEnumerator DelayKick()
     {
         yield return new WaitForSeconds(0.75f);
-        Singleton_st<GameManager_st>.Inst.PlaySound(Sound.Kick);
+        GameManager_st.Inst.PlaySound(Sound.Kick);
         yield return new WaitForSeconds(0.017f);
         KickNow = KickStatus.Kick;
         yield return new WaitForSeconds(0.5f);
@@ -943,10 +943,10 @@ public class Ball_st : MonoBehaviour
     int OneMinCurrentScore;
     public void BackButton() 
     {
-        switch(Singleton_st<GameManager_st>.Inst.GameStatus)
+        switch(GameManager_st.Inst.GameStatus)
         {
             case Status.Home: {
-                Singleton_st<GameManager_st>.Inst.MyQuit();
+                GameManager_st.Inst.MyQuit();
                 break;
             }
             case Status.inGame: {
@@ -982,7 +982,7 @@ public class Ball_st : MonoBehaviour
         {
             // Outside the timed mode, from level 5 on, an ad is shown when the scaled time falls
             // on a multiple of 4, roughly one reload in four.
-            if(Singleton_st<GameManager_st>.Inst.Level >= 5 && (int)(Time.time * 7) % 4 == 0){
+            if(GameManager_st.Inst.Level >= 5 && (int)(Time.time * 7) % 4 == 0){
                 ShowAd();
             }
         ResetAll();
@@ -997,7 +997,7 @@ public class Ball_st : MonoBehaviour
         UI.GetChild(4).gameObject.SetActive(false);
         UI.GetChild(6).gameObject.SetActive(true);
         UI.GetChild(8).gameObject.SetActive(false);
-        Singleton_st<GameManager_st>.Inst.GameStatus = Status.Setting;
+        GameManager_st.Inst.GameStatus = Status.Setting;
     }
     public void SettingPanelOK()
     {
@@ -1006,12 +1006,12 @@ public class Ball_st : MonoBehaviour
         UI.GetChild(4).gameObject.SetActive(true);
         UI.GetChild(6).gameObject.SetActive(false);
         UI.GetChild(8).gameObject.SetActive(true);
-        Singleton_st<GameManager_st>.Inst.GameStatus = Status.Home;
+        GameManager_st.Inst.GameStatus = Status.Home;
     }
 
     public void UpdateSoundVibrate()
     {
-        if(Singleton_st<GameManager_st>.Inst.Setting.EnableSound)
+        if(GameManager_st.Inst.Setting.EnableSound)
         {
             UI.GetChild(6).GetChild(0).GetComponent<Image>().color = Color.white;
         }
@@ -1020,7 +1020,7 @@ public class Ball_st : MonoBehaviour
             UI.GetChild(6).GetChild(0).GetComponent<Image>().color = Color.clear;
             
         }
-        if(Singleton_st<GameManager_st>.Inst.Setting.EnableVibrate)
+        if(GameManager_st.Inst.Setting.EnableVibrate)
         {
             UI.GetChild(6).GetChild(1).GetComponent<Image>().color = Color.white;
         }
@@ -1032,12 +1032,12 @@ public class Ball_st : MonoBehaviour
     }
     public void SoundCheck()
     {
-        Singleton_st<GameManager_st>.Inst.Setting.EnableSound = !Singleton_st<GameManager_st>.Inst.Setting.EnableSound;
+        GameManager_st.Inst.Setting.EnableSound = !GameManager_st.Inst.Setting.EnableSound;
         UpdateSoundVibrate();
     }
     public void VibrateCheck()
     {
-        Singleton_st<GameManager_st>.Inst.Setting.EnableVibrate = !Singleton_st<GameManager_st>.Inst.Setting.EnableVibrate;
+        GameManager_st.Inst.Setting.EnableVibrate = !GameManager_st.Inst.Setting.EnableVibrate;
         UpdateSoundVibrate();
     }
     #endregion

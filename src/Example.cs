@@ -73,6 +73,6 @@ public class Example : MonoBehaviour, IRewardVideoAdListener, IExpressAdListener
 
     void IRewardAdInteractionListener.OnRewardVerify(bool rewardVerify, int rewardAmount)
     {
-        if (rewardVerify) Singleton_st<GameManager_st>.Inst.Gold += rewardAmount;
+        if (rewardVerify) GameManager_st.Inst.Gold += rewardAmount;
     }
 }
