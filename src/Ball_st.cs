@@ -48,8 +48,8 @@ public class Ball_st : MonoBehaviour
         // that hierarchy breaks this.
         ClothChange = JulyKickControl.transform.GetChild(0).GetChild(1).GetComponent<SkinnedMeshRenderer>();
         bInOneMinMode = false;
-        // Level must be found before Start calls ResetAll, which writes to it.
-        Level = UI.GetChild(10).GetChild(0).GetComponent<Text>();
+        // LevelText must be found before Start calls ResetAll, which writes to it.
+        LevelText = UI.GetChild(10).GetChild(0).GetComponent<Text>();
         LoadAllAd();
     }
     public void AddGold(){
@@ -145,7 +145,7 @@ public class Ball_st : MonoBehaviour
         UI.GetChild(0).gameObject.SetActive(false);
         UI.GetChild(2).gameObject.SetActive(true);
         UI.GetChild(2).GetChild(0).GetComponent<Text>().text = GameManager_st.Inst.Gold.ToString();
-        Level.text = GameManager_st.Inst.Level.ToString();
+        LevelText.text = GameManager_st.Inst.Level.ToString();
         UI.GetChild(8).gameObject.SetActive(false);
         Random.InitState(38293 + GameManager_st.Inst.Level);
         transform.position = new Vector3(Random.Range(-20.001f, 20), 0.465f, Random.Range(-35.001f, -11));
@@ -198,9 +198,9 @@ public class Ball_st : MonoBehaviour
         if(Ice_inst != null) Destroy(Ice_inst);
         if(Mo_inst != null) Destroy(Mo_inst);
         Std_inst = Instantiate(Scene_std);
-        Transform cc = Std_inst.transform.GetChild(3).GetChild(1);
+        Transform clothPieces = Std_inst.transform.GetChild(3).GetChild(1);
         for(int i=0;i<4;++i){
-            cc.GetChild(i).GetComponent<Cloth>().sphereColliders = new ClothSphereColliderPair[]{ new ClothSphereColliderPair(SC) };
+            clothPieces.GetChild(i).GetComponent<Cloth>().sphereColliders = new ClothSphereColliderPair[]{ new ClothSphereColliderPair(SC) };
         }
         }
         if(GameManager_st.Inst.Level <= 3) UI.GetChild(11).gameObject.SetActive(true);
@@ -349,26 +349,26 @@ public class Ball_st : MonoBehaviour
     public void UpdateBOX()
     {
         #region select store and test it can buy 
-        List<int> StoreInStore;
+        List<int> owned;
         switch(StoreSelect)
         {
             case 0 :
             {
-                StoreInStore = GameManager_st.Inst.Setting.HasCloth;
+                owned = GameManager_st.Inst.Setting.HasCloth;
                 Price = ClothPrice;
                 ClothChange.material = ClothList[ItemSelect];
                 break;
             }
             case 1 :
             {
-                StoreInStore = GameManager_st.Inst.Setting.HasBall;
+                owned = GameManager_st.Inst.Setting.HasBall;
                 Price = BallPrice;
                 BallChange.material = BallList[ItemSelect];
                 break;
             }
             case 2 :
             {
-                StoreInStore = GameManager_st.Inst.Setting.HasOther;
+                owned = GameManager_st.Inst.Setting.HasOther;
                 Price = OtherPrice;
                 AmplifyForce = OtherList[ItemSelect];
                 break;
@@ -376,7 +376,7 @@ public class Ball_st : MonoBehaviour
             default: 
             {
                 Debug.Log("ERROR FROM UpdateBOX!!!!!!!!!!!!!!!!!");
-                StoreInStore = GameManager_st.Inst.Setting.HasOther;
+                owned = GameManager_st.Inst.Setting.HasOther;
                 Price = OtherPrice;
                 break;
             }
@@ -384,9 +384,9 @@ public class Ball_st : MonoBehaviour
         #endregion
         for(int i=0; i<6; ++i)
         {
-            if(StoreInStore.Contains(i)) UI.GetChild(7).GetChild(i).GetComponent<Image>().sprite = BOX_own;
+            if(owned.Contains(i)) UI.GetChild(7).GetChild(i).GetComponent<Image>().sprite = BOX_own;
             else UI.GetChild(7).GetChild(i).GetComponent<Image>().sprite = BOX_sell;
-            if(StoreInStore.Contains(ItemSelect)){
+            if(owned.Contains(ItemSelect)){
                 UI.GetChild(7).GetChild(6).gameObject.SetActive(false);
                 UI.GetChild(7).GetChild(7).gameObject.SetActive(false);
                 UI.GetChild(7).GetChild(8).gameObject.SetActive(true);
@@ -461,7 +461,7 @@ public class Ball_st : MonoBehaviour
         UI.GetChild(0).gameObject.SetActive(false); // win display
         UI.GetChild(2).gameObject.SetActive(true);
         UI.GetChild(2).GetChild(0).GetComponent<Text>().text = GameManager_st.Inst.Gold.ToString();
-        Level.text = GameManager_st.Inst.Level.ToString();
+        LevelText.text = GameManager_st.Inst.Level.ToString();
         UI.GetChild(8).gameObject.SetActive(false);
 
         // Seeding with the level makes each level place the ball, camera and wall the same way
@@ -532,9 +532,9 @@ public class Ball_st : MonoBehaviour
         Std_inst = Instantiate(Scene_std);
         // The four cloth pieces under this child get the ball's collider, so they react to the
         // ball. SC is set in Awake before any reset.
-        Transform cc = Std_inst.transform.GetChild(3).GetChild(1);
+        Transform clothPieces = Std_inst.transform.GetChild(3).GetChild(1);
         for(int i=0;i<4;++i){
-            cc.GetChild(i).GetComponent<Cloth>().sphereColliders = new ClothSphereColliderPair[]{ new ClothSphereColliderPair(SC) };
+            clothPieces.GetChild(i).GetComponent<Cloth>().sphereColliders = new ClothSphereColliderPair[]{ new ClothSphereColliderPair(SC) };
         }
         } 
         if(GameManager_st.Inst.Level <= 3) UI.GetChild(11).gameObject.SetActive(true);
@@ -554,19 +554,19 @@ public class Ball_st : MonoBehaviour
         }
         if(GameManager_st.Inst.GameStatus == Status.Home || GameManager_st.Inst.GameStatus == Status.Store)
         {
-            float hSliderValue = 0.0f;
+            float turnDegrees = 0.0f;
  
             if (Input.touchCount > 0)
             {
                 // Horizontal swipe speed in screen widths per second, times 10, becomes degrees of
                 // turn for the display model.
-                hSliderValue = Input.GetTouch(0).deltaPosition.x / Screen.width / Time.deltaTime * 10;
+                turnDegrees = Input.GetTouch(0).deltaPosition.x / Screen.width / Time.deltaTime * 10;
             } 
             else
             {
-                hSliderValue = 0;
+                turnDegrees = 0;
             }
-            RotateShow.Rotate(0.0f, -hSliderValue, 0.0f);
+            RotateShow.Rotate(0.0f, -turnDegrees, 0.0f);
         }
     }
     
@@ -608,7 +608,7 @@ public class Ball_st : MonoBehaviour
         }
 
         Ray vectorR;
-        float CScheck;
+        float rayDistance;
         Vector3 p;
         Touch usedTouch;
         if(state == MobileState.OldTouch)
@@ -616,15 +616,15 @@ public class Ball_st : MonoBehaviour
             vectorR = Camera.main.ScreenPointToRay(curTouch.position);
             // Touches are projected onto a horizontal plane at ball-centre height, so p is the
             // ground point under the finger.
-            new Plane(Vector3.up, new Vector3(0, ballRadius, 0)).Raycast(vectorR, out CScheck);
-            p = vectorR.origin + vectorR.direction * CScheck;
+            new Plane(Vector3.up, new Vector3(0, ballRadius, 0)).Raycast(vectorR, out rayDistance);
+            p = vectorR.origin + vectorR.direction * rayDistance;
             usedTouch = curTouch;
         }
         else
         {
             vectorR = Camera.main.ScreenPointToRay(prevTouch.position);
-            new Plane(Vector3.up, new Vector3(0, ballRadius, 0)).Raycast(vectorR, out CScheck);
-            p = vectorR.origin + vectorR.direction * CScheck;
+            new Plane(Vector3.up, new Vector3(0, ballRadius, 0)).Raycast(vectorR, out rayDistance);
+            p = vectorR.origin + vectorR.direction * rayDistance;
             usedTouch = prevTouch;
         }
         if(state == MobileState.OldTouch)
@@ -710,13 +710,13 @@ public class Ball_st : MonoBehaviour
                 tscale.z = 13 * new Vector2(dir.x / Screen.width, dir.y / Screen.height).magnitude * AmplifyForce;
                 ArrowColor.SetColor("_EmissionColor",Color.LerpUnclamped(new Color(1.0f,1.0f,0.2f), new Color(1.0f,0.137f,0),tscale.z / 3) );
                 KickDirArrow.localScale = tscale;
-                Vector3 VSkick = transform.position - p;
+                Vector3 groundKick = transform.position - p;
                 // Raises the flat kick direction by tan(0.3141592) of its length, about 0.325,
                 // which lifts the shot about 18 degrees above the ground.
-                Vector3 VSkick2 = VSkick + VSkick.magnitude * Mathf.Tan(0.3141592f) * Vector3.up;
+                Vector3 liftedKick = groundKick + groundKick.magnitude * Mathf.Tan(0.3141592f) * Vector3.up;
                 // Direction comes from the lock point back through the ball. Strength is the
                 // finger's distance from the ball on screen, as a fraction of the screen size.
-                FinalKickDir = VSkick2.normalized * new Vector2(dir.x / Screen.width, dir.y / Screen.height).magnitude;
+                FinalKickDir = liftedKick.normalized * new Vector2(dir.x / Screen.width, dir.y / Screen.height).magnitude;
                 LastKickP = p;
                 if(curTouch.position.y > Screen.height / 2)
                 {
@@ -753,7 +753,7 @@ public class Ball_st : MonoBehaviour
                 float FKAngle = Vector3.SignedAngle(transform.position - LastKickP, p - LastKickP, Vector3.up);
                 // A negative distance means the release ray met the ball plane behind the camera,
                 // so the point lies on the far side and the angle is turned by 180 degrees.
-                if(CScheck < 0){
+                if(rayDistance < 0){
                     if(FKAngle > 0.0f) FKAngle -= 180;
                     else FKAngle += 180;
                 }
@@ -897,7 +897,7 @@ public class Ball_st : MonoBehaviour
             StartCoroutine("DragBall");
         }
     }
-    Text Level;
+    Text LevelText;
     IEnumerator WinDelay()
     {
         GameManager_st.Inst.PlaySound(Sound.Goal);
@@ -908,7 +908,7 @@ public class Ball_st : MonoBehaviour
         GameManager_st.Inst.Gold += 10;
         Fire.SetActive(true);
         UI.GetChild(2).GetChild(0).GetComponent<Text>().text = GameManager_st.Inst.Gold.ToString();
-        Level.text = GameManager_st.Inst.Level.ToString();
+        LevelText.text = GameManager_st.Inst.Level.ToString();
         yield return new WaitForSeconds(3.0f);
         Fire.SetActive(false);
         ReLoadTest();

@@ -7,18 +7,18 @@ using UnityEngine;
 public class ManWell : MonoBehaviour
 {
     private float min, max;
-    private bool flag;
+    private bool hit;
     // Start is called before the first frame update
     void Start()
     {
         min = transform.position.x;
         max = transform.position.x + 0.8f;
-        flag = false;
+        hit = false;
     }
     private void FixedUpdate()
     {
-        // flag is never reset, so after a hit the children stay dynamic.
-        if(flag)
+        // hit is never reset, so after a hit the children stay dynamic.
+        if(hit)
         {
             
             transform.GetChild(0).GetComponent<Rigidbody>().isKinematic = false;
@@ -29,7 +29,7 @@ public class ManWell : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if(!flag)
+        if(!hit)
             transform.position = new Vector3(Mathf.PingPong(Time.time, max - min) + min, transform.position.y, transform.position.z);
     }
 
@@ -37,7 +37,7 @@ public class ManWell : MonoBehaviour
     {
         if(other.tag=="Ball_tag")
         {
-            flag = true;
+            hit = true;
         }
     }
 }
