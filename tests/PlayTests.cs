@@ -5,8 +5,8 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>One test a job of ../shared/JOBS.md, played through the player.</summary>
-public class JobTests
+/// <summary>One test for each thing a player does, played through the player.</summary>
+public class PlayTests
 {
     [Fact]
     public void StartAndLoadShowsHomeWithDefaultSave()
