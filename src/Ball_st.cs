@@ -687,7 +687,7 @@ public class Ball_st : MonoBehaviour
                     {
                         TouchState = State.Kick;
                         // The path trail follows the finger one unit in front of the camera.
-                        KickPath.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(curTouch.position.x, curTouch.position.y) + Vector3.forward * 1);
+                        KickPath.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(curTouch.position.x, curTouch.position.y) + Vector3.forward * PathScale);
                         KickPath.gameObject.SetActive(true);
                         GameManager_st.Inst.PlaySound(Sound.Lock);
                         LockSmall.position = LockLarge.position;
@@ -728,7 +728,7 @@ public class Ball_st : MonoBehaviour
             }
             case State.Kick:
             {
-                KickPath.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(curTouch.position.x, curTouch.position.y) + Vector3.forward * 1);
+                KickPath.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(curTouch.position.x, curTouch.position.y) + Vector3.forward * PathScale);
                 break;
             }
             default:
